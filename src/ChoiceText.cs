@@ -1,0 +1,11 @@
+using UnityEngine;
+using TMPro;
+
+namespace SuspiriaProfundis
+{
+    public class ChoiceText : MonoBehaviour
+    {
+        public TextMeshProUGUI choiceObject;
+        public TextMeshProUGUI numberObject;
+    }
+}
