@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace SuspiriaProfundis
@@ -27,5 +28,39 @@ namespace SuspiriaProfundis
         ufo,
         backHome, 
         bathroomBlues
+    }
+
+    [Serializable]
+    public class Character
+    {
+        public string screenName;
+        public Sprite portrait;
+    }
+
+    [Serializable]
+    public class DialogueAction
+    {
+        public string text;
+    }
+
+    [Serializable]
+    public class Choice
+    {
+        public string text;
+        public int nextAction;
+    }
+
+    [Serializable]
+    public class ChoiceAction
+    {
+        public List<Choice> choices = new List<Choice>();
+    }
+
+    [Serializable]
+    public class InteractAction
+    {
+        public ActionType type;
+        public DialogueAction dialogue;
+        public ChoiceAction choice;
     }
 }
