@@ -98,7 +98,7 @@ namespace UnityEngine
 
         internal static void Step(float dt)
         {
-            foreach (Rigidbody body in Engine.All<Rigidbody>().ToList())
+            foreach (Rigidbody body in Engine.All<Rigidbody>())
             {
                 Vector3 velocity = body.linearVelocity + ((body.useGravity ? gravity : Vector3.zero) + body.acceleration) * dt;
                 velocity = velocity / (1 + dt * body.linearDamping);
@@ -130,7 +130,7 @@ namespace UnityEngine
                         velocity = velocity - move.normalized * Vector3.Dot(velocity, move.normalized);
                 }
                 body.linearVelocity = velocity;
-                foreach (Collider trigger in Engine.All<Collider>().Where(c => c.isTrigger && c.gameObject != body.gameObject).ToList())
+                foreach (Collider trigger in Engine.All<Collider>().Where(c => c.isTrigger && c.gameObject != body.gameObject))
                 {
                     bool inside = trigger.Overlaps(own);
                     if (inside && touching.Add((own, trigger)))
