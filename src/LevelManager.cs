@@ -37,13 +37,13 @@ namespace SuspiriaProfundis
         private bool seekingUIInput;
 
 
-        public void AssignManagers(GameValues nValues, InputManager nInput, AudioMixer nMixer, UIManager nUI, AudioSource nlevelSource, SoundtrackManager nSoundtrack)
+        public void AssignManagers(GameValues nValues, InputManager nInput, AudioMixer nMixer, UIManager nUI, AudioSource nLevelSource, SoundtrackManager nSoundtrack)
         {
             values = nValues;
             input = nInput;
             mixer = nMixer;
             ui = nUI;
-            levelAudioSource = nlevelSource;
+            levelAudioSource = nLevelSource;
             soundtrack = nSoundtrack;
         }
 
@@ -97,10 +97,10 @@ namespace SuspiriaProfundis
             }
 
             player = Instantiate(playerObj, spawnPoint[values.GetSpawn()]).GetComponent<PlayerManager>();
-            AudioSource checker;
-            if (spawnPoint[values.GetSpawn()].gameObject.TryGetComponent<AudioSource>(out checker))
+            AudioSource spawnSound;
+            if (spawnPoint[values.GetSpawn()].gameObject.TryGetComponent<AudioSource>(out spawnSound))
             {
-                checker.Play();
+                spawnSound.Play();
             }
             
             cam.CameraStartup(player.GetHead());

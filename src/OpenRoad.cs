@@ -15,18 +15,18 @@ namespace SuspiriaProfundis
             Instantiate(leObject, transform.position, Quaternion.identity);
             if(offsetZ)
             {
-                float checker = 0;
+                float offset = 0;
                 for(int i = 0; i < zCountF; i++)
                 {
-                    checker += zOffsetF;
-                    Vector3 spot = new Vector3(transform.position.x, transform.position.y, transform.position.z + checker);
+                    offset += zOffsetF;
+                    Vector3 spot = new Vector3(transform.position.x, transform.position.y, transform.position.z + offset);
                     Instantiate(leObject, spot, Quaternion.identity);
                 }
-                checker = 0;
+                offset = 0;
                 for (int i = 0; i < zCountB; i++)
                 {
-                    checker += zOffsetB;
-                    Vector3 spot = new Vector3(transform.position.x, transform.position.y, transform.position.z - checker);
+                    offset += zOffsetB;
+                    Vector3 spot = new Vector3(transform.position.x, transform.position.y, transform.position.z - offset);
                     Instantiate(leObject, spot, Quaternion.identity);
                 }
             }

@@ -49,20 +49,20 @@ namespace SuspiriaProfundis
         {
             if(input.interactPress)
             {
-                Activatable interactable = selectHit.transform.GetComponent<Activatable>();
-                if (interactable.transform.tag == "Interactable")
+                Activatable activatable = selectHit.transform.GetComponent<Activatable>();
+                if (activatable.transform.tag == "Interactable")
                 {
-                    (interactable as Interactable).AssignPlayer(player);
+                    (activatable as Interactable).AssignPlayer(player);
                 }
-                if(interactable.transform.tag == "PanelActivate")
+                if(activatable.transform.tag == "PanelActivate")
                 {
-                    (interactable as BedActivatable).AssignPlayer(player);
+                    (activatable as BedActivatable).AssignPlayer(player);
                 }
-                if (interactable.transform.tag == "PanelActivate2")
+                if (activatable.transform.tag == "PanelActivate2")
                 {
-                    (interactable as TurtActivator).AssignPlayer(player);
+                    (activatable as TurtActivator).AssignPlayer(player);
                 }
-                interactable.PublicActivate();
+                activatable.PublicActivate();
             }
         }
     }

@@ -30,9 +30,9 @@ namespace SuspiriaProfundis
             active = false;
             initialized = true;
         }
-        public void PlayerActivate(bool isActiveatie = true)
+        public void PlayerActivate(bool isActive = true)
         {
-            active= isActiveatie;
+            active= isActive;
         }
 
         public bool Initialized()
