@@ -104,7 +104,7 @@ namespace SuspiriaProfundis
             }
             
             cam.CameraStartup(player.GetHead());
-            player.PlayerStartup(input, cam, selectionBox, spawnPoint[(values.GetSpawn())].rotation, !noGravity);
+            player.PlayerStartup(input, cam, selectionBox, spawnPoint[values.GetSpawn()].rotation, !noGravity);
             selectionBox.SelectionStartup(canvas, actualCam);
 
             if(values.firstScene || values.sceneStart[0])

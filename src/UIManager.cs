@@ -54,11 +54,11 @@ namespace SuspiriaProfundis
             {
                 if (input.uiUpPress)
                 {
-                    dialogue.ChoiceSelected((dialogue.selectedChoice - 1));
+                    dialogue.ChoiceSelected(dialogue.selectedChoice - 1);
                 }
                 if (input.uiDownPress)
                 {
-                    dialogue.ChoiceSelected((dialogue.selectedChoice + 1));
+                    dialogue.ChoiceSelected(dialogue.selectedChoice + 1);
                 }
 
                 if (input.interactPress || input.uiInteractPress)
