@@ -6,7 +6,7 @@ using static Tests.Play;
 
 namespace Tests
 {
-    // The rules that the jobs rest on.
+    // The rules that the game rests on.
     public class RuleTests
     {
         [Theory]

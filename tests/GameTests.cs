@@ -23,9 +23,9 @@ namespace Tests
         public static string Screen => Program.Screen();
     }
 
-    // One test a job of JOBS.md, played on the example's scenes through GameManager, with keys
-    // pressed as a player would.
-    public class JobTests
+    // One test for each thing the game does, played on the example's scenes through GameManager,
+    // with keys pressed as a player would.
+    public class GameTests
     {
 
         [Fact]
